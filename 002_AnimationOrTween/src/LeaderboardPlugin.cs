@@ -56,37 +56,37 @@ public class LeaderboardPlugin:MonoBehaviour
 	public static void showLeaderboard(){
 		string gameMode = PlayerPrefs.GetString("GAME_MODE");
 		if(gameMode=="Classic"){
-			leaderboardID = "LEADERBOARD_ID_CLASSIC";
+			leaderboardID = GPGSIds.leaderboard_classic_mode;
 		}
 		else if(gameMode=="Arcade"){
-			leaderboardID = "LEADERBOARD_ID_ARCADE";
+			leaderboardID = GPGSIds.leaderboard_arcade_mode;
 		}
 		else if(gameMode=="Zen"){
-			leaderboardID = "LEADERBOARD_ID_ZEN";
+			leaderboardID = GPGSIds.leaderboard_zen_mode;
 		}
 		else if(gameMode=="Rush"){
-			leaderboardID = "LEADERBOARD_ID_RUSH";
+			leaderboardID = GPGSIds.leaderboard_rush_mode;
 		}
 		else if(gameMode=="Relay"){
-			leaderboardID = "LEADERBOARD_ID_RELAY";
+			leaderboardID = GPGSIds.leaderboard_relay_mode;
 		}
 		else if(gameMode=="Bomb"){
-			leaderboardID = "LEADERBOARD_ID_BOMB";
+			leaderboardID = GPGSIds.leaderboard_bomb_mode;
 		}
 		else if(gameMode=="Lightning"){
-			leaderboardID = "LEADERBOARD_ID_LIGHTNING";
+			leaderboardID = GPGSIds.leaderboard_lightning_mode;
 		}
 		else if(gameMode=="Double"){
-			leaderboardID = "LEADERBOARD_ID_DOUBLE";
+			leaderboardID = GPGSIds.leaderboard_double_mode;
 		}
 		else if(gameMode=="Reverse"){
-			leaderboardID = "LEADERBOARD_ID_REVERSE";
+			leaderboardID = GPGSIds.leaderboard_reverse_mode;
 		}
 		else if(gameMode=="Frozen"){
-			leaderboardID = "LEADERBOARD_ID_FROZEN";
+			leaderboardID = GPGSIds.leaderboard_frozen_mode;
 		}
 		else if(gameMode=="Fire"){
-			leaderboardID = "LEADERBOARD_ID_FIRE";
+			leaderboardID = GPGSIds.leaderboard_fire_mode;
 		}
 
 
@@ -110,37 +110,37 @@ public class LeaderboardPlugin:MonoBehaviour
 	public static void reportScore(int score){
 		string gameMode = PlayerPrefs.GetString("GAME_MODE");
 		if(gameMode=="Classic"){
-			leaderboardID = "LEADERBOARD_ID_CLASSIC";
+			leaderboardID = GPGSIds.leaderboard_classic_mode;
 		}
 		else if(gameMode=="Arcade"){
-			leaderboardID = "LEADERBOARD_ID_ARCADE";
+			leaderboardID = GPGSIds.leaderboard_arcade_mode;
 		}
 		else if(gameMode=="Zen"){
-			leaderboardID = "LEADERBOARD_ID_ZEN";
+			leaderboardID = GPGSIds.leaderboard_zen_mode;
 		}
 		else if(gameMode=="Rush"){
-			leaderboardID = "LEADERBOARD_ID_RUSH";
+			leaderboardID = GPGSIds.leaderboard_rush_mode;
 		}
 		else if(gameMode=="Relay"){
-			leaderboardID = "LEADERBOARD_ID_RELAY";
+			leaderboardID = GPGSIds.leaderboard_relay_mode;
 		}
 		else if(gameMode=="Bomb"){
-			leaderboardID = "LEADERBOARD_ID_BOMB";
+			leaderboardID = GPGSIds.leaderboard_bomb_mode;
 		}
 		else if(gameMode=="Lightning"){
-			leaderboardID = "LEADERBOARD_ID_LIGHTNING";
+			leaderboardID = GPGSIds.leaderboard_lightning_mode;
 		}
 		else if(gameMode=="Double"){
-			leaderboardID = "LEADERBOARD_ID_DOUBLE";
+			leaderboardID = GPGSIds.leaderboard_double_mode;
 		}
 		else if(gameMode=="Reverse"){
-			leaderboardID = "LEADERBOARD_ID_REVERSE";
+			leaderboardID = GPGSIds.leaderboard_reverse_mode;
 		}
 		else if(gameMode=="Frozen"){
-			leaderboardID = "LEADERBOARD_ID_FROZEN";
+			leaderboardID = GPGSIds.leaderboard_frozen_mode;
 		}
 		else if(gameMode=="Fire"){
-			leaderboardID = "LEADERBOARD_ID_FIRE";
+			leaderboardID = GPGSIds.leaderboard_fire_mode;
 		}
 		// Uses whatever id was last chosen; without a successful sign-in the report can fail and
 		// is only logged.

@@ -107,7 +107,7 @@ public class RelayGameScript : MonoBehaviour
 		currentRow = rowArray[0] as GameObject;
 		currentRowNo = 0;
 		
-		modeLabel.GetComponent<UILabel>().text = PlayerPrefs.GetString("GAME_MODE");
+		modeLabel.GetComponent<UILabel>().text = LocalizationPlugin.getLocalString(PlayerPrefs.GetString("GAME_MODE")) + LocalizationPlugin.getLocalString(" Mode");
 		
 		// While playing the score label shows remaining seconds in red; gameOver turns it back
 		// into the tile count.
@@ -122,7 +122,7 @@ public class RelayGameScript : MonoBehaviour
 		progress.transform.localPosition -= new Vector3(width / 2, 0f, 0f);
 		progress.transform.localScale = new Vector3(0f, 1f, 1f);
 		
-		infoLabel.GetComponent<UILabel>().text = "Tap the lowest black tiles\nGet 50 ones in 10\", then you will get more 10\" for another 50 tiles...\nDon't tap any other tile";
+		infoLabel.GetComponent<UILabel>().text = LocalizationPlugin.getLocalString("Tap the lowest black tiles\nGet 50 ones in 10\", then you will get more 10\" for another 50 tiles...\nDon't tap any other tile");
 		
 		Invoke("screenshot", 0.5f);
 	}

@@ -39,6 +39,6 @@ public class ResumeScript : MonoBehaviour
 			GameObject.Find("Background").gameObject.GetComponent<MusicScript>().playMusic();
 		}
 		
-		FlurryPlugin.logEvent("More");
+		FlurryPlugin.logEvent("Resume");
 	}
 }

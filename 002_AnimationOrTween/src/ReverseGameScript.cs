@@ -276,14 +276,13 @@ public class ReverseGameScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Null or Red tiles end the game, and Black turns Green and scores. A tap on a White tile does
-	/// nothing.
+	/// A White tile turns Red and ends the game, as a Red one does; Black turns Green and scores.
 	/// </summary>
 	void clickTile(GameObject aTile){
 
 		TileType type = aTile.GetComponent<TileScript>().tileType;
 		
-		if (type == TileType.Null) {
+		if (type == TileType.White) {
 			aTile.GetComponent<TileScript>().tileType = TileType.Red;
 
 			gameOver();

@@ -278,7 +278,7 @@ public class RushGameScript : MonoBehaviour {
 		
 		TileType type = aTile.GetComponent<TileScript>().tileType;
 		
-		if (type == TileType.Null) {
+		if (type == TileType.White) {
 			aTile.GetComponent<TileScript>().tileType = TileType.Red;
 			
 			gameOver();

@@ -28,7 +28,7 @@ public class SharePlugin : MonoBehaviour {
 	/// EXTRA_TEXT, then opens a chooser titled with the app name.
 	/// </summary>
 	public static void shareWithScore(int score){
-		string message = LocalizationPlugin.getShareScoreString(score, LocalizationPlugin.SocialPlatform.TWITTER);
+		string message = LocalizationPlugin.getShareScoreString(score, LocalizationPlugin.SocialPlatform.Twitter);
 		// Must match the file written by ZenGameScript.screenshot; CaptureScreenshot with a bare
 		// name writes under persistentDataPath on mobile.
 		string photoPath = Application.persistentDataPath + "/Screenshot.png";
@@ -59,7 +59,7 @@ public class SharePlugin : MonoBehaviour {
 	/// Same intent as shareWithScore but with the message that carries no score.
 	/// </summary>
 	public static void share(){
-		string message = LocalizationPlugin.getShareString(LocalizationPlugin.SocialPlatform.TWITTER);
+		string message = LocalizationPlugin.getShareString(LocalizationPlugin.SocialPlatform.Twitter);
 		string photoPath = Application.persistentDataPath + "/Screenshot.png";
 		string url = LocalizationPlugin.getAppName();
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
