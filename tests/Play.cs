@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,14 +38,17 @@ public abstract class Play {
 		return Enumerable.Range(0, row.transform.childCount).Select(i => row.transform.GetChild(i).GetComponent<TileScript>()).ToArray();
 	}
 
-	/// <summary>The lowest row that still holds a black tile.</summary>
-	protected static GameObject LowestBlackRow() {
-		return Game.Rows().Last(row => Tiles(row).Any(t => t.tileType == TileType.Black));
+	/// <summary>The row whose tiles the game script judges next.</summary>
+	protected static GameObject CurrentRow() {
+		MonoBehaviour script = Engine.Active().First(go => go.name.EndsWith("GamePanel")).GetComponent<MonoBehaviour>();
+		return (GameObject)script.GetType().GetField("currentRow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
 	}
 
-	/// <summary>Touches, in one frame, the tiles of that type in the lowest row with a black tile; answers how many.</summary>
+	/// <summary>Touches, in one frame, the tiles of that type in the current row; answers how many. As a player
+	/// would, it first waits for a row that the tweens are still bringing in to get its black tile.</summary>
 	protected static int Tap(TileType type = TileType.Black) {
-		GameObject row = LowestBlackRow();
+		for (int i = 0; i < 30 && !Tiles(CurrentRow()).Any(t => t.tileType == type); i++) Run("wait " + Game.FrameTime);
+		GameObject row = CurrentRow();
 		TileScript[] tiles = Tiles(row);
 		int[] columns = Enumerable.Range(0, tiles.Length).Where(i => tiles[i].tileType == type).ToArray();
 		if (type != TileType.Black) columns = columns.Take(1).ToArray();
@@ -55,7 +59,7 @@ public abstract class Play {
 	/// <summary>Keeps tapping the black tiles as they come, for about that many seconds of play.</summary>
 	protected static void PlayFor(float seconds) {
 		for (float end = Time.time + seconds; Time.time < end - 0.05f; ) {
-			if (Game.Rows().Any(row => Tiles(row).Any(t => t.tileType == TileType.Black))) Tap();
+			if (Tiles(CurrentRow()).Any(t => t.tileType == TileType.Black)) Tap();
 			Run("wait 0.05");
 		}
 	}
