@@ -1,20 +1,19 @@
+using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests : Play {
-	[Theory]
-	[InlineData("ClassicButton", -384, 768)]
-	[InlineData("ZenButton", 384, 768)]
-	[InlineData("RushButton", -384, 256)]
-	[InlineData("FireButton", 0, -768)]
-	[InlineData("OptionButton", 384, -768)]
-	public void ButtonsFillAThreeByFourGrid(string button, float x, float y) {
-		GameObject go = Active(button);
-		Assert.Equal(x, go.transform.localPosition.x);
-		Assert.Equal(y, go.transform.localPosition.y);
-		Assert.Equal(384, go.GetComponent<UITexture>().width);
-		Assert.Equal(512, go.GetComponent<UITexture>().height);
+	[Fact]
+	public void TwelveButtonsFillAThreeByFourGrid() {
+		string[] buttons = Scene.Modes.Append("Option").ToArray();
+		for (int i = 0; i < 12; i++) {
+			GameObject go = Active(buttons[i] + "Button");
+			Assert.Equal((i % 3 - 1) * 384f, go.transform.localPosition.x);
+			Assert.Equal((1.5f - i / 3) * 512f, go.transform.localPosition.y);
+			Assert.Equal(384, go.GetComponent<UITexture>().width);
+			Assert.Equal(512, go.GetComponent<UITexture>().height);
+		}
 	}
 
 	[Fact]
