@@ -43,20 +43,20 @@ public class ModeTests : Play {
 	}
 
 	[Theory]
-	[InlineData("Arcade", 1000, 1030)]
-	[InlineData("Bomb", 1000, 1030)]
-	[InlineData("Double", 1000, 1030)]
-	[InlineData("Fire", 1000, 1030)]
-	[InlineData("Frozen", 1000, 1030)]
-	[InlineData("Lightning", 1000, 1020)]
-	[InlineData("Reverse", 1000, 1030)]
-	public void RowsScrollFasterAndAMissedBlackEndsTheGame(string mode, float speed, float faster) {
+	[InlineData("Arcade", 1030)]
+	[InlineData("Bomb", 1030)]
+	[InlineData("Double", 1030)]
+	[InlineData("Fire", 1030)]
+	[InlineData("Frozen", 1030)]
+	[InlineData("Lightning", 1020)]
+	[InlineData("Reverse", 1030)]
+	public void RowsScrollFasterAndAMissedBlackEndsTheGame(string mode, float faster) {
 		Open(mode);
 		int score = Tap();
 		GameObject row = Game.Rows()[0];
 		float y = row.transform.localPosition.y;
 		Run("wait " + Game.FrameTime);
-		Assert.Equal(speed / 60, y - row.transform.localPosition.y, 2);
+		Assert.Equal(1000f / 60, y - row.transform.localPosition.y, 2);
 		Run("wait 0.6");
 		y = row.transform.localPosition.y;
 		Run("wait " + Game.FrameTime);

@@ -16,8 +16,6 @@ namespace UnityEngine {
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Vector2 {
@@ -80,7 +78,7 @@ namespace UnityEngine {
 		public static int height = 1920;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch {
 		public Vector2 position;
@@ -127,7 +125,7 @@ namespace UnityEngine {
 		public static void Log(object message) { Engine.Log.Add("" + message); }
 	}
 
-	public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional, Japanese, French, German, Unknown }
+	public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional, Japanese }
 
 	public enum RuntimePlatform { Android, OSXEditor }
 }
