@@ -83,7 +83,7 @@ public static class Game {
 		GameObject panel = Engine.Active().FirstOrDefault(go => go.name.EndsWith("GamePanel"));
 		if (panel == null) return new GameObject[0];
 		return Enumerable.Range(0, panel.transform.childCount).Select(i => panel.transform.GetChild(i).gameObject)
-			.OrderByDescending(row => row.transform.localPosition.y).ToArray();
+			.OrderByDescending(row => row.transform.position.y).ToArray();
 	}
 
 	static string Print() {

@@ -63,6 +63,8 @@ public static class Scene {
 
 		foreach (string mode in Modes) {
 			GameObject panel = Make(mode + "GamePanel", root, LayerMask.NameToLayer("GameLayer"), typeof(AudioSource));
+			// Reverse's panel is turned over about its x axis: its rows rise and its current row is the highest.
+			if (mode == "Reverse") panel.transform.localScale = new Vector3(1, -1, 1);
 			Component script = panel.AddComponent(Script(mode + "GameScript"));
 			Set(script, "tilePrefab", tile);
 			Set(script, "rowPrefab", row);

@@ -52,6 +52,7 @@ public class ModeTests : Play {
 	[InlineData("Reverse", 1030)]
 	public void RowsScrollFasterAndAMissedBlackEndsTheGame(string mode, float faster) {
 		Open(mode);
+		Assert.Same(mode == "Reverse" ? Game.Rows().First() : Game.Rows().Last(), CurrentRow());
 		int score = Tap();
 		GameObject row = Game.Rows()[0];
 		float y = row.transform.localPosition.y;

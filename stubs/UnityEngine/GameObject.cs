@@ -117,8 +117,15 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>The local position carried up the chain: each parent scales it by its localScale and adds its own position.</summary>
 		public Vector3 position {
-			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+			get {
+				Vector3 p = localPosition;
+				for (Transform t = parentTransform; t != null; t = t.parentTransform) {
+					p = new Vector3(p.x * t.localScale.x, p.y * t.localScale.y, p.z * t.localScale.z) + t.localPosition;
+				}
+				return p;
+			}
 		}
 
 		public Quaternion rotation { get { return Quaternion.identity; } }
