@@ -30,9 +30,10 @@ public class AdvicePlugin : MonoBehaviour {
 		// getAppName and getAdviceString.
 		string body = LocalizationPlugin.getAdviceString();
 		
-		// A fresh Java object is made on every call and is never disposed here.
-		AndroidJavaObject plugin = new AndroidJavaObject("com.garlavio.advice.AdvicePlugin");
-		plugin.Call("advice", email, subject, body);
+		// A fresh Java object is made on every call and is disposed right after it.
+		using (AndroidJavaObject plugin = new AndroidJavaObject("com.garlavio.advice.AdvicePlugin")) {
+			plugin.Call("advice", email, subject, body);
+		}
 	}
 	/*----------------------------------------------------------------------------------------------------*/
 }

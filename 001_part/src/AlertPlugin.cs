@@ -14,8 +14,9 @@ public class AlertPlugin : MonoBehaviour {
 	/*----------------------------------------------------------------------------------------------------*/
 	public static void alert(string title, string message, string positiveButton) {
 		// Shows a native alert with one positive button; callers pass texts already localized.
-		AndroidJavaObject plugin = new AndroidJavaObject("com.garlavio.alert.AlertPlugin");
-		plugin.Call("alert", title, message, positiveButton);
+		using (AndroidJavaObject plugin = new AndroidJavaObject("com.garlavio.alert.AlertPlugin")) {
+			plugin.Call("alert", title, message, positiveButton);
+		}
 	}
 	/*----------------------------------------------------------------------------------------------------*/
 }

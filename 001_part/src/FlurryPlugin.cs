@@ -28,13 +28,13 @@ public class FlurryPlugin : MonoBehaviour {
 		}
 		
 		// The agent is reached through static calls, so no instance of it is kept.
-		AndroidJavaClass flurry = new AndroidJavaClass("com.flurry.android.FlurryAgent");
-		
-		using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-			// The activity reference is disposed right after the call; the session keeps no handle
-			// to it from this side.
-			using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity")) {
-				flurry.CallStatic("onStartSession", currentActivity, API_KEY);
+		using (AndroidJavaClass flurry = new AndroidJavaClass("com.flurry.android.FlurryAgent")) {
+			using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+				// The activity reference is disposed right after the call; the session keeps no handle
+				// to it from this side.
+				using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity")) {
+					flurry.CallStatic("onStartSession", currentActivity, API_KEY);
+				}
 			}
 		}
 	}
@@ -45,11 +45,11 @@ public class FlurryPlugin : MonoBehaviour {
 			return;
 		}
 		
-		AndroidJavaClass flurry = new AndroidJavaClass("com.flurry.android.FlurryAgent");
-		
-		using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-			using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity")) {
-				flurry.CallStatic("onEndSession", currentActivity);
+		using (AndroidJavaClass flurry = new AndroidJavaClass("com.flurry.android.FlurryAgent")) {
+			using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity")) {
+					flurry.CallStatic("onEndSession", currentActivity);
+				}
 			}
 		}
 	}
@@ -66,8 +66,9 @@ public class FlurryPlugin : MonoBehaviour {
 			return;
 		}
 		
-		AndroidJavaClass flurry = new AndroidJavaClass("com.flurry.android.FlurryAgent");
-		flurry.CallStatic("logEvent", eventName);
+		using (AndroidJavaClass flurry = new AndroidJavaClass("com.flurry.android.FlurryAgent")) {
+			flurry.CallStatic("logEvent", eventName);
+		}
 	}
 	/*----------------------------------------------------------------------------------------------------*/
 }

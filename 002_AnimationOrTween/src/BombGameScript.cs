@@ -238,9 +238,13 @@ public class BombGameScript : MonoBehaviour {
 			GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 			// get next line
 			nextCurrentRow ();
+			// The start label sits on the first row's black tile, whichever row is tapped first.
 			if(!isDeleteStart){
 				isDeleteStart = true;
-				aTile.transform.Find("Label").gameObject.SetActive(false);
+				GameObject firstRow = rowArray[0] as GameObject;
+				for (int i = 0; i < firstRow.transform.childCount; i++) {
+					firstRow.transform.GetChild(i).Find("Label").gameObject.SetActive(false);
+				}
 			}
 		}else if(tileType == TileType.Red){
 			gameOver();

@@ -182,9 +182,9 @@ public class DoubleGameScript : MonoBehaviour {
 		
 		if(Input.touchCount > 0)
 		{
-			// Every touch that begins in this frame is handled, so both black tiles can be tapped
-			// together; a UI hit returns and skips any touches after it.
-			for(int i = 0; i < Input.touchCount; i++)
+			// Every touch that begins in this frame is handled until the game ends, so both black tiles
+			// can be tapped together; a UI hit returns and skips any touches after it.
+			for(int i = 0; i < Input.touchCount && !isGameOver; i++)
 			{
 				Touch touch = Input.touches[i];
 				if(touch.phase == TouchPhase.Began)
@@ -263,11 +263,15 @@ public class DoubleGameScript : MonoBehaviour {
 			{
 				nextCurrentRow();
 			}
-			// start to delete
+			// start to delete: the start label sits on one of the first row's two black tiles
 			if(!isDeleteStart)
 			{
 				isDeleteStart = true;
-				aTile.transform.Find("Label").gameObject.SetActive(false);
+				GameObject firstRow = rowArray[0] as GameObject;
+				for(int i = 0; i < firstRow.transform.childCount; i++)
+				{
+					firstRow.transform.GetChild(i).Find("Label").gameObject.SetActive(false);
+				}
 			}
 		}
 		// exisiting red tile

@@ -401,6 +401,7 @@ public class RelayGameScript : MonoBehaviour
 			startTime = Time.time;
 			leftTime = totalTime;
 			currentCount = 0f;
+			progress.transform.localScale = new Vector3(0f, 1f, 1f);
 		}
 		
 		score++;
