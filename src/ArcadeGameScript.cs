@@ -228,7 +228,7 @@ public class ArcadeGameScript : MonoBehaviour {
 			gameOver();
 		} else if (tileType == TileType.Black) {
 			aTile.GetComponent<TileScript> ().tileType = TileType.Green;
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 			// get next line
 			nextCurrentRow ();
@@ -334,7 +334,7 @@ public class ArcadeGameScript : MonoBehaviour {
 	/// The best score is saved as soon as it is beaten, so it survives even if the game ends
 	/// without reaching gameOver.
 	/// </summary>
-	public void addSore(){
+	public void addScore(){
 		UILabel scoreLabelText = scoreLabel.GetComponent<UILabel>();
 		int score = int.Parse(scoreLabelText.text);
 		score ++;

@@ -234,7 +234,7 @@ public class BombGameScript : MonoBehaviour {
 			gameOver();
 		} else if (tileType == TileType.Black) {
 			aTile.GetComponent<TileScript> ().tileType = TileType.Green;
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 			// get next line
 			nextCurrentRow ();
@@ -354,7 +354,7 @@ public class BombGameScript : MonoBehaviour {
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
-	public void addSore(){
+	public void addScore(){
 		UILabel scoreLabelText = scoreLabel.GetComponent<UILabel>();
 		int score = int.Parse(scoreLabelText.text);
 		score ++;

@@ -264,7 +264,7 @@ public class ClassicGameScript : MonoBehaviour {
 		{
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
 			// point
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound,PlayerPrefs.GetFloat("SOUND"));
 			// move
 			move();
@@ -415,7 +415,7 @@ public class ClassicGameScript : MonoBehaviour {
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
-	public void addSore()
+	public void addScore()
 	{
 		currentCount ++;
 		progress.transform.localScale = new Vector3(currentCount/totalCount,1f,1f);

@@ -256,7 +256,7 @@ public class DoubleGameScript : MonoBehaviour {
 		{
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
 			// point
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound,PlayerPrefs.GetFloat("SOUND"));
 			// next current row , current row never be black, or never disappear
 			if(isCurrentRowClear())
@@ -377,14 +377,14 @@ public class DoubleGameScript : MonoBehaviour {
 		Invoke("screenshot",0.5f);
 		
 		UILabel scoreLabelUI = scoreLabel.GetComponent<UILabel>();
-		// The score label always holds the plain integer written by addSore, or the starting value
+		// The score label always holds the plain integer written by addScore, or the starting value
 		// given by the prefab.
 		int score = int.Parse(scoreLabelUI.text);
 		PlayerPrefs.SetInt("SCORE",score);
 		
 		GetComponent<AudioSource>().PlayOneShot(errorSound,PlayerPrefs.GetFloat("SOUND"));
 		UILabel bestLabelUI = bestLabel.GetComponent<UILabel>();
-		// The best label holds an integer written by Start or by addSore.
+		// The best label holds an integer written by Start or by addScore.
 		int best = int.Parse(bestLabelUI.text);
         if (best > score)
         {
@@ -399,7 +399,7 @@ public class DoubleGameScript : MonoBehaviour {
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
-	public void addSore()
+	public void addScore()
 	{
 		UILabel scoreLabelUI = scoreLabel.GetComponent<UILabel>();
 		int score = int.Parse(scoreLabelUI.text);

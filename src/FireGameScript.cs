@@ -247,7 +247,7 @@ public class FireGameScript : MonoBehaviour
 						gameOver ();
 				} else if (aTileType == TileType.Black) {
 						aTile.GetComponent<TileScript> ().tileType = TileType.Green;
-						addSore ();
+						addScore ();
 			
 						GetComponent<AudioSource> ().PlayOneShot (clickSound, PlayerPrefs.GetFloat ("SOUND"));
 			
@@ -357,7 +357,7 @@ public class FireGameScript : MonoBehaviour
 				Application.LoadLevel (Application.loadedLevel);
 		}
 	
-		public void addSore ()
+		public void addScore ()
 		{
 				UILabel uiLabel = scoreLabel.GetComponent<UILabel> ();
 				// The best score is saved as soon as it is beaten, so it survives even if the game

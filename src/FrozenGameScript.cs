@@ -207,7 +207,7 @@ public class FrozenGameScript : MonoBehaviour
 						gameOver ();
 				} else if (aTileType == TileType.Black) {
 						// Each tap on a black tile scores, so a frozen tile gives two points.
-						addSore ();
+						addScore ();
 						
 						GetComponent<AudioSource> ().PlayOneShot (clickSound, PlayerPrefs.GetFloat ("SOUND"));
 						// The first tap only thaws the tile; the row stays current until the
@@ -322,7 +322,7 @@ public class FrozenGameScript : MonoBehaviour
 				Application.LoadLevel (Application.loadedLevel);
 		}
 		
-		public void addSore ()
+		public void addScore ()
 		{
 				UILabel uiLabel = scoreLabel.GetComponent<UILabel> ();
 				int score = int.Parse (uiLabel.text);

@@ -288,7 +288,7 @@ public class LightningGameScript : MonoBehaviour
 		else if (tileType == TileType.Black)
 		{
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 			nextCurrentRow();
 			if (!isDeleteStart)
@@ -396,7 +396,7 @@ public class LightningGameScript : MonoBehaviour
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
-	public void addSore()
+	public void addScore()
 	{
 		UILabel s = scoreLabel.GetComponent<UILabel>() as UILabel;
 		int score = int.Parse(s.text);

@@ -267,7 +267,7 @@ public class RelayGameScript : MonoBehaviour
 		else if (tileType == TileType.Black)
 		{
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 			
 			// move must run before nextCurrentRow, because it measures the offset from currentRow,
@@ -390,7 +390,7 @@ public class RelayGameScript : MonoBehaviour
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
-	public void addSore()
+	public void addScore()
 	{
 		currentCount++;
 		// Bar fill is the fraction of the 50 tiles done, e.g. 25 tiles gives scale 0.5.

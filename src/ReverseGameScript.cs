@@ -291,7 +291,7 @@ public class ReverseGameScript : MonoBehaviour {
 
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
 
-			addSore();
+			addScore();
 
 			GetComponent<AudioSource>().PlayOneShot(clickSound,PlayerPrefs.GetFloat("SOUND"));
 
@@ -426,7 +426,7 @@ public class ReverseGameScript : MonoBehaviour {
 	/// Each point also updates the stored best at once, so the best survives even if the game is
 	/// quit mid-run.
 	/// </summary>
-	public void addSore(){
+	public void addScore(){
 
 		UILabel scoreText = scoreLabel.GetComponent<UILabel>();
 

@@ -287,7 +287,7 @@ public class RushGameScript : MonoBehaviour {
 			
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
 			
-			addSore();
+			addScore();
 			
 			GetComponent<AudioSource>().PlayOneShot(clickSound,PlayerPrefs.GetFloat("SOUND"));
 			
@@ -403,7 +403,7 @@ public class RushGameScript : MonoBehaviour {
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
-	public void addSore(){
+	public void addScore(){
 		
 	}
 

@@ -219,7 +219,7 @@ public class ZenGameScript : MonoBehaviour {
 			gameOver();
 		} else if (tileType == TileType.Black) {
 			aTile.GetComponent<TileScript>().tileType = TileType.Green;
-			addSore();
+			addScore();
 			GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 			move();
 			nextCurrentRow();
@@ -335,7 +335,7 @@ public class ZenGameScript : MonoBehaviour {
 	/// <summary>
 	/// Adds one point and, when it beats ZEN_BEST_SCORE, saves and shows it at once.
 	/// </summary>
-	public void addSore() {
+	public void addScore() {
 		UILabel scoreLabelUI = scoreLabel.GetComponent<UILabel>();
 		int score = int.Parse(scoreLabelUI.text);
 		score ++;
