@@ -69,13 +69,13 @@ public class ClassicGameScript : MonoBehaviour {
 		rowArray = new ArrayList();
 		
 		// Tiles are sized for a 2048-unit screen height. For a 1920x1080 screen, ratio is 1.778,
-		// tempHeight is 1152, so tiles are 288 wide by 512 tall.
+		// width is 1152, so tiles are 288 wide by 512 tall.
 		float ratio =  (float)Screen.height / Screen.width;
-        float tempWidth = 2048f;
-        float tempHeight = 2048f / ratio;
+        float height = 2048f;
+        float width = height / ratio;
 		
-		this.tileWidth = tempHeight / 4f;
-		this.tileHeight  = tempWidth / 4f;
+		this.tileWidth = width / 4f;
+		this.tileHeight  = height / 4f;
 		
 		//first 2/3
         float rowOffset = - 2.5f * tileHeight;
@@ -120,8 +120,8 @@ public class ClassicGameScript : MonoBehaviour {
 		scoreLabel.GetComponent<UILabel>().color = Color.red;
 		scoreLabel.GetComponent<UILabel>().fontSize = 140;
 		scoreLabel.GetComponent<UILabel>().text = "0.000\"";
-		progress.GetComponent<UITexture>().width = Mathf.CeilToInt(tempHeight);
-		progress.transform.localPosition -= new Vector3(tempHeight / 2f,0,0);
+		progress.GetComponent<UITexture>().width = Mathf.CeilToInt(width);
+		progress.transform.localPosition -= new Vector3(width / 2f,0,0);
 		progress.transform.localScale = new Vector3(0f,1f,1f);
 		infoLabel.GetComponent<UILabel>().text = LocalizationPlugin.getLocalString("Tap the lowest black tiles\nGet 50 ones as soon as possible\nDon't tap any other tile");
 		Invoke("screenshot",0.5f);

@@ -56,11 +56,11 @@ public class DoubleGameScript : MonoBehaviour {
 		rowArray = new ArrayList();
 		
 		float ratio =  (float)Screen.height / Screen.width;
-        float tempWidth = 2048f;
-        float tempHeight = 2048f / ratio;
+        float height = 2048f;
+        float width = height / ratio;
 		
-		this.tileWidth = tempHeight / 4f;
-		this.tileHeight  = tempWidth / 4f;
+		this.tileWidth = width / 4f;
+		this.tileHeight  = height / 4f;
 		
 		//first 2/3
         float rowOffset = - 2.5f * tileHeight;

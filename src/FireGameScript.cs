@@ -64,14 +64,14 @@ public class FireGameScript : MonoBehaviour
 				rowArray = new ArrayList ();
 
 				// Calculate tile
-				float orthHeight = (float)Screen.height / (float)Screen.width;
-				// Width is fixed at 2048 units and the height follows the screen aspect. On a
-				// 1080x1920 screen orthHeight is about 1.78, orthSize about 1152 and tileWidth
+				float ratio = (float)Screen.height / Screen.width;
+				// Height is fixed at 2048 units and the width follows the screen aspect. On a
+				// 1080x1920 screen ratio is about 1.78, orthWidth about 1152 and tileWidth
 				// 192, while tileHeight is 2048 / 6, about 341.
-				float orthWidth = 2048;
-				float orthSize = 2048 / orthHeight;
-				tileWidth = orthSize / 6;
-				tileHeight = orthWidth / 6;
+				float orthHeight = 2048;
+				float orthWidth = orthHeight / ratio;
+				tileWidth = orthWidth / 6;
+				tileHeight = orthHeight / 6;
 
 				// Starts half a tile below three and a half rows down; each row first adds one
 				// tileHeight, so row 0 sits at -2.5 tile heights and row 7 at +4.5.

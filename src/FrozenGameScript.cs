@@ -55,13 +55,13 @@ public class FrozenGameScript : MonoBehaviour
 				rowArray = new ArrayList ();
 
 				// Calculate tile
-				float orthHeight = (float)Screen.height / (float)Screen.width;
-				float orthWidth = 2048;
-				float orthSize = 2048 / orthHeight;
+				float ratio = (float)Screen.height / Screen.width;
+				float orthHeight = 2048;
+				float orthWidth = orthHeight / ratio;
 				// Same sizing as the six-column mode but in quarters: tileHeight is 2048 / 4 =
 				// 512.
-				tileWidth = orthSize / 4;
-				tileHeight = orthWidth / 4;
+				tileWidth = orthWidth / 4;
+				tileHeight = orthHeight / 4;
 
 				// Row 0 starts at -1.5 tile heights and row 5 at +3.5.
 				float startY = 0 - 2.5f * tileHeight;

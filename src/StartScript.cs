@@ -12,16 +12,16 @@ public class StartScript : MonoBehaviour {
 		LeaderboardPlugin.init();
 		AdPlugin.loadInterstitialAd();
 		
-		// Layout uses a 2048-unit reference width with height scaled by screen aspect; e.g. a
-		// 1080x1920 screen gives aspect 1.78 and height 1152.
+		// Layout uses a 2048-unit reference height with width scaled by screen aspect; e.g. a
+		// 1080x1920 screen gives aspect 1.78 and width 1152.
 		float aspect = (float)Screen.height / Screen.width;
-		float width = 2048;
-		float height = 2048 / aspect;
+		float height = 2048;
+		float width = height / aspect;
 		
-		// The names are crossed: buttonWidth comes from the aspect-scaled height and buttonHeight
-		// from the fixed 2048 width; with height 1152 that is 384 by 512.
-		buttonWidth = height / 3;
-		buttonHeight = width / 4;
+		// Three columns across the width and four rows down the height; with width 1152 that is
+		// 384 by 512.
+		buttonWidth = width / 3;
+		buttonHeight = height / 4;
 		
 		GameObject classicButton = transform.Find("ClassicButton").gameObject;
 		classicButton.GetComponent<UITexture>().width = Mathf.FloorToInt(buttonWidth);

@@ -75,22 +75,22 @@ public class TileScript : MonoBehaviour {
 	/// </summary>
 	public Vector3 getTilePosition(Vector2 tileLocation) {
 		float aspect = (float)Screen.height / Screen.width;
-		float width = 2048;
-		float height = 2048 / aspect;
+		float height = 2048;
+		float width = height / aspect;
 		
-		float tileWidth = width / 4 ;
-		float tileHeight = height / 4;
+		float tileHeight = height / 4 ;
+		float tileWidth = width / 4;
 		
-		// Columns 0..3 are centred on 1.5, spaced by tileHeight, which here is the aspect-scaled
-		// height / 4, matching the tile width set in ZenGameScript.
-		float x = (tileLocation.x - 1.5f) * tileHeight;
+		// Columns 0..3 are centred on 1.5, spaced by tileWidth, the aspect-scaled width / 4,
+		// matching the tile width set in ZenGameScript.
+		float x = (tileLocation.x - 1.5f) * tileWidth;
 		float y = 0;
 		
-		// Fire mode uses six columns centred on 2.5 with spacing height / 6.
+		// Fire mode uses six columns centred on 2.5 with spacing width / 6.
 		if (PlayerPrefs.GetString("GAME_MODE") == "Fire") {
-			tileWidth = width / 6;
 			tileHeight = height / 6;
-			x = (tileLocation.x - 2.5f) * tileHeight;
+			tileWidth = width / 6;
+			x = (tileLocation.x - 2.5f) * tileWidth;
 		}
 		
 		return new Vector3(x, y ,0);

@@ -61,13 +61,13 @@ public class ZenGameScript : MonoBehaviour {
 		rowArray = new ArrayList();
 		
 		float aspect = (float)Screen.height / Screen.width;
-		float width = 2048;
-		float height = 2048 / aspect;
+		float height = 2048;
+		float width = height / aspect;
 		
-		// As in StartScript, the names are crossed: tileWidth is the horizontal size from the
-		// aspect-scaled height, tileHeight the vertical from 2048 / 4 = 512.
-		tileWidth = height / 4;
-		tileHeight = width / 4;
+		// tileWidth is the horizontal size from the aspect-scaled width, tileHeight the vertical
+		// from 2048 / 4 = 512.
+		tileWidth = width / 4;
+		tileHeight = height / 4;
 		
 		// Starts one tile below the first row position, as the loop adds tileHeight before placing
 		// each row, so row 0 sits at -1.5 * tileHeight.
@@ -104,8 +104,8 @@ public class ZenGameScript : MonoBehaviour {
 
 		// The bar spans the full layout width and is shifted left by half so it shrinks toward its
 		// left end.
-		progress.GetComponent<UITexture>().width = Mathf.CeilToInt(height);
-		progress.transform.localPosition -= new Vector3(height / 2, 0, 0);
+		progress.GetComponent<UITexture>().width = Mathf.CeilToInt(width);
+		progress.transform.localPosition -= new Vector3(width / 2, 0, 0);
 		progress.transform.localScale = new Vector3(1, 1, 1);
 		infoLabel.GetComponent<UILabel>().text = LocalizationPlugin.getLocalString("Tap the lowest black tiles\nas many as you can in 30 seconds\nDon't tap any other tile");
 		// Captures an early screenshot so a share has an image even before game over.
