@@ -63,17 +63,17 @@ public class ArcadeGameScript : MonoBehaviour {
 		float winHeight = (float)Screen.height;
 		float winWidth = (float)Screen.width;
 		// The tile area is 2048 units high, and its width is scaled by the aspect ratio; on a
-		// 1920x1080 screen, radio is about 1.78, atlasWidth about 1152, and each tile is 288x512.
-		float radio = winHeight / winWidth;
+		// 1920x1080 screen, ratio is about 1.78, atlasWidth about 1152, and each tile is 288x512.
+		float ratio = winHeight / winWidth;
 		// atlasheight=atlaswidth*winheight/winwidth
 		float atlasHeight = 2048;
-		float atlasWidth = 2048 / radio;
+		float atlasWidth = 2048 / ratio;
 		tileWidth = atlasWidth / 4;
 		tileHeight = atlasHeight / 4;
 		
 		// The first row starts half a tile above -2.5 tiles, at -1.5 tiles, so the six rows cover
 		// -1.5 to +3.5 tile heights.
-		float rowHeight = -1 * (2 + 1f / 2) * tileHeight;
+		float rowPositionY = -1 * (2 + 1f / 2) * tileHeight;
 		for (int row = 0; row < 6; row++) {
 			GameObject rowObject = GameObject.Instantiate (rowPrefab, transform.position, transform.rotation)as GameObject;
 			rowObject.transform.parent = transform;
@@ -93,8 +93,8 @@ public class ArcadeGameScript : MonoBehaviour {
 			}
 			addRandomBlack (rowObject);
 			
-			rowHeight += tileHeight;
-			rowObject.transform.localPosition += new Vector3 (0, rowHeight, 0);
+			rowPositionY += tileHeight;
+			rowObject.transform.localPosition += new Vector3 (0, rowPositionY, 0);
 			rowArray.Add (rowObject);		
 		}
 		
@@ -143,8 +143,8 @@ public class ArcadeGameScript : MonoBehaviour {
 			GameObject tileRow = rowArray [i] as GameObject;
 			// A row has left the screen once it falls below -2.5 tiles; moving it up by six tiles
 			// places it above the highest row, so the order of rows stays cyclic.
-			float rowHeight = -tileHeight * 5 / 2;
-			if (tileRow.transform.localPosition.y < rowHeight) {
+			float rowLimitY = -tileHeight * 5 / 2;
+			if (tileRow.transform.localPosition.y < rowLimitY) {
 				// An untapped black tile turns red, the rows move back one tile to show it, and
 				// the game ends.
 				if(checkBlackTile(tileRow)){
@@ -268,12 +268,12 @@ public class ArcadeGameScript : MonoBehaviour {
 		// Random.Range with integers leaves out the upper bound, so the column is 0 to 3, and each
 		// row has exactly one black tile.
 		int blackIndex = Random.Range (0, 4);
-		GameObject blockTile = row.transform.GetChild (blackIndex).gameObject;
-		blockTile.GetComponent<TileScript> ().tileType = TileType.Black;
+		GameObject blackTile = row.transform.GetChild (blackIndex).gameObject;
+		blackTile.GetComponent<TileScript> ().tileType = TileType.Black;
 		
 		if(!isAddStartMark){
 			isAddStartMark = true;
-			blockTile.transform.Find("Label").gameObject.SetActive(true);
+			blackTile.transform.Find("Label").gameObject.SetActive(true);
 		}
 	}
 	
@@ -316,8 +316,8 @@ public class ArcadeGameScript : MonoBehaviour {
 		PlayerPrefs.SetInt("SCORE", score);
 		
 		GetComponent<AudioSource>().PlayOneShot(errorSound, PlayerPrefs.GetFloat("SOUND"));
-		UILabel bestScroeLabelText = bestLabel.GetComponent<UILabel> ();
-		int bestScore = int.Parse(bestScroeLabelText.text);
+		UILabel bestScoreLabelText = bestLabel.GetComponent<UILabel> ();
+		int bestScore = int.Parse(bestScoreLabelText.text);
 		// The leaderboard gets the greater of this score and the shown best.
 		if(bestScore > score){
 			score = bestScore;

@@ -57,17 +57,17 @@ public class BombGameScript : MonoBehaviour {
 		
 		float winHeight = (float)Screen.height;
 		float winWidth = (float)Screen.width;
-		float radio = winHeight / winWidth;
+		float ratio = winHeight / winWidth;
 		// atlasheight=atlaswidth*winheight/winwidth
 		float atlasHeight = 2048;
 		// On 1920x1080 this gives tiles of about 288x512 units.
-		float atlasWidth = 2048 / radio;
+		float atlasWidth = 2048 / ratio;
 		tileWidth = atlasWidth / 4;
 		tileHeight = atlasHeight / 4;
 		
 		// The rows start at -1.5 tiles and step up one tile each, so the row centres are compared
 		// against tap height in getClickTile.
-		float rowHeight = -1 * (2 + 1f / 2) * tileHeight;
+		float rowPositionY = -1 * (2 + 1f / 2) * tileHeight;
 		for (int row = 0; row < 6; row++) {
 			GameObject rowObject = GameObject.Instantiate (rowPrefab, transform.position, transform.rotation)as GameObject;
 			rowObject.transform.parent = transform;
@@ -87,8 +87,8 @@ public class BombGameScript : MonoBehaviour {
 			addRandomBlack (rowObject);
 			
 			
-			rowHeight += tileHeight;
-			rowObject.transform.localPosition += new Vector3 (0, rowHeight, 0);
+			rowPositionY += tileHeight;
+			rowObject.transform.localPosition += new Vector3 (0, rowPositionY, 0);
 			rowArray.Add (rowObject);		
 		}
 		
@@ -130,8 +130,8 @@ public class BombGameScript : MonoBehaviour {
 		}		
 		for (int i = 0; i < 6; i++) {
 			GameObject tileRow = rowArray [i] as GameObject;
-			float rowHeight = -tileHeight * 5 / 2;
-			if (tileRow.transform.localPosition.y < rowHeight) {
+			float rowLimitY = -tileHeight * 5 / 2;
+			if (tileRow.transform.localPosition.y < rowLimitY) {
 				// An untapped black tile that passes -2.5 tiles ends the game; red bomb tiles may
 				// pass without harm.
 				if(checkBlackTile(tileRow)){
@@ -186,11 +186,11 @@ public class BombGameScript : MonoBehaviour {
 				
 				// The world y is multiplied by 1024 to match the rows' local units, so this relies
 				// on the UI root scale.
-				Vector3 mc = camera.ScreenToWorldPoint(new Vector3(x, y, 0));
+				Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(x, y, 0));
 				
-				Debug.Log("wx=" + (mc.x * 1024) + ",wy=" + (mc.y * 1024));
+				Debug.Log("wx=" + (worldPoint.x * 1024) + ",wy=" + (worldPoint.y * 1024));
 				
-				GameObject aTile = getClickTile(x, mc.y * 1024);
+				GameObject aTile = getClickTile(x, worldPoint.y * 1024);
 				if (aTile != null) {
 					clickTile(aTile);
 				}
@@ -285,22 +285,22 @@ public class BombGameScript : MonoBehaviour {
 		
 		// Integer Random.Range leaves out the upper bound, so the column is 0 to 3.
 		int blackIndex = Random.Range (0, 4);
-		GameObject blockTile = row.transform.GetChild (blackIndex).gameObject;
-		blockTile.GetComponent<TileScript> ().tileType = TileType.Black;
+		GameObject blackTile = row.transform.GetChild (blackIndex).gameObject;
+		blackTile.GetComponent<TileScript> ().tileType = TileType.Black;
 		
 		UILabel scoreLabelText = scoreLabel.GetComponent<UILabel>();
 		int score = int.Parse(scoreLabelText.text);
 		// After 6 points, the single black tile has a 1 in 10 chance of becoming a bomb, so that
 		// row has no tile to tap.
 		if(score > 6 && Random.Range(0, 10) == 0){
-			blockTile.GetComponent<TileScript> ().tileType = TileType.Red;
+			blackTile.GetComponent<TileScript> ().tileType = TileType.Red;
 		}
 		
 		// The start label goes only on the first row's black tile, before any score, so it is
 		// never on a bomb.
 		if(!isAddStartMark){
 			isAddStartMark = true;
-			blockTile.transform.Find("Label").gameObject.SetActive(true);
+			blackTile.transform.Find("Label").gameObject.SetActive(true);
 		}
 	}
 	
@@ -341,8 +341,8 @@ public class BombGameScript : MonoBehaviour {
 		PlayerPrefs.SetInt("SCORE", score);
 		
 		GetComponent<AudioSource>().PlayOneShot(errorSound, PlayerPrefs.GetFloat("SOUND"));
-		UILabel bestScroeLabelText = bestLabel.GetComponent<UILabel> ();
-		int bestScore = int.Parse(bestScroeLabelText.text);
+		UILabel bestScoreLabelText = bestLabel.GetComponent<UILabel> ();
+		int bestScore = int.Parse(bestScoreLabelText.text);
 		// The leaderboard gets the greater of this score and the shown best.
 		if(bestScore > score){
 			score = bestScore;

@@ -224,22 +224,22 @@ public class ClassicGameScript : MonoBehaviour {
                         startTime = Time.time;
 					}
 						// sreen x different tile;
-						float ratio =  (float)Screen.width;
+						float screenWidth = Screen.width;
 						float x = touch.position.x;
 						GameObject tile = currentRow.transform.GetChild(0).gameObject;
-						if( x < ratio *1/4)
+						if( x < screenWidth *1/4)
 						{
 							tile = currentRow.transform.GetChild(0).gameObject;
 						}
-						else if(x >= ratio *1/4 && x < ratio *2/4)
+						else if(x >= screenWidth *1/4 && x < screenWidth *2/4)
 						{
 							tile = currentRow.transform.GetChild(1).gameObject;
 						}
-						else if(x >= ratio *2/4 && x < ratio *3/4)
+						else if(x >= screenWidth *2/4 && x < screenWidth *3/4)
 						{
 							tile = currentRow.transform.GetChild(2).gameObject;
 						}
-						else if(x >= ratio *3/4 && x < ratio *4/4)
+						else if(x >= screenWidth *3/4 && x < screenWidth *4/4)
 						{
 							tile = currentRow.transform.GetChild(3).gameObject;
 						}
@@ -350,17 +350,17 @@ public class ClassicGameScript : MonoBehaviour {
 	
 	bool checkBlackTile(GameObject row)
 	{
-		bool isExisitBlackTile = false;
+		bool isExistBlackTile = false;
 		for(int i = 0; i < row.transform.childCount; i++)
 		{
 			GameObject tile = row.transform.GetChild(i).gameObject;
 			if(tile.GetComponent<TileScript>().tileType == TileType.Black)
 			{
 				tile.GetComponent<TileScript>().tileType = TileType.Red;
-				isExisitBlackTile = true;
+				isExistBlackTile = true;
 			}
 		}
-		return isExisitBlackTile;
+		return isExistBlackTile;
 	}
 	
 	void backStep()

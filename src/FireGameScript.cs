@@ -287,15 +287,15 @@ public class FireGameScript : MonoBehaviour
 						aTile.GetComponent<TileScript> ().tileType = TileType.White;
 				}
 		
-				int rmd = Random.Range (0, 6);
-				GameObject rmdTile = row.transform.GetChild (rmd).gameObject;
-				rmdTile.GetComponent<TileScript> ().tileType = TileType.Black;
+				int blackIndex = Random.Range (0, 6);
+				GameObject blackTile = row.transform.GetChild (blackIndex).gameObject;
+				blackTile.GetComponent<TileScript> ().tileType = TileType.Black;
 		
 				// Add start mark.
 				if (isAddStartMark == false) {
 						isAddStartMark = true;
-						rmdTile.transform.Find ("Label").gameObject.SetActive (true);
-						UILabel uiLabel = rmdTile.transform.Find ("Label").gameObject.GetComponent<UILabel> ();
+						blackTile.transform.Find ("Label").gameObject.SetActive (true);
+						UILabel uiLabel = blackTile.transform.Find ("Label").gameObject.GetComponent<UILabel> ();
 						uiLabel.fontSize -= uiLabel.fontSize / 3;
 				}
 		}

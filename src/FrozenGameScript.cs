@@ -250,19 +250,19 @@ public class FrozenGameScript : MonoBehaviour
 		
 				// The score is read before this row's tap, so frozen tiles only start to appear
 				// once the score passes 6, each with a one-in-six chance.
-				int rmd = Random.Range (0, 4);
-				GameObject rmdTile = row.transform.GetChild (rmd).gameObject;
-				rmdTile.GetComponent<TileScript> ().tileType = TileType.Black;
+				int blackIndex = Random.Range (0, 4);
+				GameObject blackTile = row.transform.GetChild (blackIndex).gameObject;
+				blackTile.GetComponent<TileScript> ().tileType = TileType.Black;
 				UILabel uiScoreLabel = scoreLabel.GetComponent<UILabel> ();
 				int score = int.Parse (uiScoreLabel.text);
 
 				if (score>6 && Random.Range(0, 6)==0) {
-						rmdTile.GetComponent<TileScript>().isFrozen = true;			
+						blackTile.GetComponent<TileScript>().isFrozen = true;			
 				}
 				// Add start mark.
 				if (isAddStartMark == false) {
 						isAddStartMark = true;
-						rmdTile.transform.Find ("Label").gameObject.SetActive (true);
+						blackTile.transform.Find ("Label").gameObject.SetActive (true);
 				}
 		}
 

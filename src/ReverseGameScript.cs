@@ -356,7 +356,7 @@ public class ReverseGameScript : MonoBehaviour {
 	/// Any still-Black tile is turned Red so the miss is shown, and the method returns true.
 	/// </summary>
 	bool checkBlackTile(GameObject row){
-		bool isGameOver = false;
+		bool isMissed = false;
 
 		for (int j = 0; j < row.transform.childCount; j++) {
 			
@@ -364,11 +364,11 @@ public class ReverseGameScript : MonoBehaviour {
 
 			if(aTile.GetComponent<TileScript>().tileType == TileType.Black){
 				aTile.GetComponent<TileScript>().tileType = TileType.Red;
-				isGameOver = true;
+				isMissed = true;
 			}
 		}
 
-		return isGameOver;
+		return isMissed;
 	}
 
 	void backStep(){

@@ -343,7 +343,7 @@ public class RushGameScript : MonoBehaviour {
 	}
 	
 	bool checkBlackTile(GameObject row){
-		bool isGameOver = false;
+		bool isMissed = false;
 		
 		for (int j = 0; j < row.transform.childCount; j++) {
 			
@@ -351,11 +351,11 @@ public class RushGameScript : MonoBehaviour {
 			
 			if(aTile.GetComponent<TileScript>().tileType == TileType.Black){
 				aTile.GetComponent<TileScript>().tileType = TileType.Red;
-				isGameOver = true;
+				isMissed = true;
 			}
 		}
 		
-		return isGameOver;
+		return isMissed;
 	}
 	
 	void backStep(){

@@ -11,11 +11,11 @@ public class ScaleScript : MonoBehaviour {
 	void Start () {
 		// Scales the object relative to a 3:4 width:height layout. A 9:16 screen has ratio 1.778,
 		// so the scale is 0.75.
-		float responseRadio = 4f/3f;
+		float referenceRatio = 4f/3f;
 
-		float radio = (float)Screen.height/(float)Screen.width;
+		float ratio = (float)Screen.height/(float)Screen.width;
 
-		float scale = responseRadio/radio;
+		float scale = referenceRatio/ratio;
 
 		transform.localScale = new Vector3(scale*transform.localScale.x,
 		                                   scale*transform.localScale.y,

@@ -32,7 +32,7 @@ public class SharePlugin : MonoBehaviour {
 		// Must match the file written by ZenGameScript.screenshot; CaptureScreenshot with a bare
 		// name writes under persistentDataPath on mobile.
 		string photoPath = Application.persistentDataPath + "/Screenshot.png";
-		string url = LocalizationPlugin.getAppName();
+		string appName = LocalizationPlugin.getAppName();
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 		intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -49,7 +49,7 @@ public class SharePlugin : MonoBehaviour {
 		
 		AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jclass.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, url);
+		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, appName);
 		// The chooser is started from the current Unity activity so the share sheet appears over
 		// the game.
 		jo.Call("startActivity", jChooser); 
@@ -61,7 +61,7 @@ public class SharePlugin : MonoBehaviour {
 	public static void share(){
 		string message = LocalizationPlugin.getShareString(LocalizationPlugin.SocialPlatform.Twitter);
 		string photoPath = Application.persistentDataPath + "/Screenshot.png";
-		string url = LocalizationPlugin.getAppName();
+		string appName = LocalizationPlugin.getAppName();
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 		intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -76,7 +76,7 @@ public class SharePlugin : MonoBehaviour {
 		
 		AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jclass.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, url);
+		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, appName);
 		jo.Call("startActivity", jChooser); 
 	}
 }
