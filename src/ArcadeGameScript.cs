@@ -60,20 +60,20 @@ public class ArcadeGameScript : MonoBehaviour {
 		PlayerPrefs.SetInt ("IS_GAME_OVER", 0);
 		rowArray = new ArrayList ();
 		
-		float winHeight = (float)Screen.height;
-		float winWidth = (float)Screen.width;
+		float winHeight = Screen.height;
+		float winWidth = Screen.width;
 		// The tile area is 2048 units high, and its width is scaled by the aspect ratio; on a
 		// 1920x1080 screen, ratio is about 1.78, atlasWidth about 1152, and each tile is 288x512.
 		float ratio = winHeight / winWidth;
 		// atlasheight=atlaswidth*winheight/winwidth
 		float atlasHeight = 2048;
-		float atlasWidth = 2048 / ratio;
+		float atlasWidth = atlasHeight / ratio;
 		tileWidth = atlasWidth / 4;
 		tileHeight = atlasHeight / 4;
 		
 		// The first row starts half a tile above -2.5 tiles, at -1.5 tiles, so the six rows cover
 		// -1.5 to +3.5 tile heights.
-		float rowPositionY = -1 * (2 + 1f / 2) * tileHeight;
+		float rowPositionY = -2.5f * tileHeight;
 		for (int row = 0; row < 6; row++) {
 			GameObject rowObject = GameObject.Instantiate (rowPrefab, transform.position, transform.rotation)as GameObject;
 			rowObject.transform.parent = transform;
@@ -197,7 +197,7 @@ public class ArcadeGameScript : MonoBehaviour {
 					GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 					transform.parent.FindChild ("Background").gameObject.GetComponent<MusicScript> ().playMusic ();
 				}
-				float winWidth = (float)Screen.width;
+				float winWidth = Screen.width;
 				float x = touch.position.x;
 				GameObject aTile = currentRow.transform.GetChild (0).gameObject;
 				// The first branch repeats the default; a tap at x equal to the screen width

@@ -55,19 +55,19 @@ public class BombGameScript : MonoBehaviour {
 		PlayerPrefs.SetInt ("IS_GAME_OVER", 0);
 		rowArray = new ArrayList ();
 		
-		float winHeight = (float)Screen.height;
-		float winWidth = (float)Screen.width;
+		float winHeight = Screen.height;
+		float winWidth = Screen.width;
 		float ratio = winHeight / winWidth;
 		// atlasheight=atlaswidth*winheight/winwidth
 		float atlasHeight = 2048;
 		// On 1920x1080 this gives tiles of about 288x512 units.
-		float atlasWidth = 2048 / ratio;
+		float atlasWidth = atlasHeight / ratio;
 		tileWidth = atlasWidth / 4;
 		tileHeight = atlasHeight / 4;
 		
 		// The rows start at -1.5 tiles and step up one tile each, so the row centres are compared
 		// against tap height in getClickTile.
-		float rowPositionY = -1 * (2 + 1f / 2) * tileHeight;
+		float rowPositionY = -2.5f * tileHeight;
 		for (int row = 0; row < 6; row++) {
 			GameObject rowObject = GameObject.Instantiate (rowPrefab, transform.position, transform.rotation)as GameObject;
 			rowObject.transform.parent = transform;
@@ -180,7 +180,7 @@ public class BombGameScript : MonoBehaviour {
 					GetComponent<AudioSource>().PlayOneShot(clickSound, PlayerPrefs.GetFloat("SOUND"));
 					transform.parent.FindChild("Background").gameObject.GetComponent<MusicScript> ().playMusic ();
 				}
-				float winWidth = (float)Screen.width;
+				float winWidth = Screen.width;
 				float x = touch.position.x;
 				float y = touch.position.y;
 				
@@ -203,12 +203,11 @@ public class BombGameScript : MonoBehaviour {
 		for(int i = 0 ; i<6; i++){
 			GameObject row = rowArray[i] as GameObject;
 			float rowY = row.transform.localPosition.y;
-			float clickY = y;
-			Debug.Log("rowY=" + rowY + ", clickY=" + clickY);
-			float winWidth = (float)Screen.width;
+			Debug.Log("rowY=" + rowY + ", clickY=" + y);
+			float winWidth = Screen.width;
 			// A tap counts for a row only within half a tile of its centre, so at most one row
 			// matches; taps between rows or past the right edge return null and are ignored.
-			if(Mathf.Abs(rowY - clickY) < tileHeight * 1 / 2){
+			if(Mathf.Abs(rowY - y) < tileHeight * 1 / 2){
 				if(x < winWidth * 1 / 4){
 					return row.transform.GetChild(0).gameObject;
 				}else if(x>=winWidth * 1 / 4 && x < winWidth * 2 / 4){

@@ -98,7 +98,7 @@ public class ClassicGameScript : MonoBehaviour {
                 tileTexture.width = Mathf.CeilToInt(tileWidth) - 4;
                 tileTexture.height = Mathf.CeilToInt(tileHeight) - 4;
                
-				tile.GetComponent<TileScript>().tileLocation = new Vector2((float)j,0f);
+				tile.GetComponent<TileScript>().tileLocation = new Vector2(j,0f);
 			}
 			// final add random black
 			this.addRandomBlack(row);

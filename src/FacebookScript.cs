@@ -4,10 +4,6 @@ public class FacebookScript : MonoBehaviour
 {
 	public AudioClip clickSound;
 
-    public FacebookScript()
-    {
-    }
-
     void Start()
     {
     }

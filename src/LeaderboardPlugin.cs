@@ -5,10 +5,6 @@ using UnityEngine.SocialPlatforms;
 
 public class LeaderboardPlugin:MonoBehaviour
 {
-	public LeaderboardPlugin ()
-	{
-	}
-	
 	void Awake ()
 	{
 	}

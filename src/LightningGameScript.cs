@@ -67,7 +67,7 @@ public class LightningGameScript : MonoBehaviour
 		// gives width 1153.8, tiles 288.5 x 512.
 		float ratio = (float)Screen.height / Screen.width;
 		float height = 2048;
-		float width = 2048 / ratio;
+		float width = height / ratio;
 		tileWidth = width / 4;
 		tileHeight = height / 4;
 		// Rows start one half-tile below the first slot so that after the first += the bottom
@@ -98,7 +98,7 @@ public class LightningGameScript : MonoBehaviour
 		}
 		
 		int bestScore = PlayerPrefs.GetInt("LIGHTNING_BEST_SCORE");
-		UILabel best = bestLabel.GetComponent<UILabel>() as UILabel;
+		UILabel best = bestLabel.GetComponent<UILabel>();
 		best.text = "" + bestScore;
 		
 		// The player must always tap in currentRow; it starts at the bottom row and advances round
@@ -253,7 +253,7 @@ public class LightningGameScript : MonoBehaviour
 				float w = Screen.width;
 				float x = t.position.x;
 				
-				GameObject tile = currentRow.transform.GetChild(0).gameObject;;
+				GameObject tile = currentRow.transform.GetChild(0).gameObject;
 				
 				if (x < w * 1f / 4f)
 				{
@@ -376,12 +376,12 @@ public class LightningGameScript : MonoBehaviour
 		gameOverPanel.SetActive(true);
 		PlayerPrefs.SetInt("IS_GAME_OVER", 1);
 		Invoke("screenshot", 0.5f);
-		UILabel s = scoreLabel.GetComponent<UILabel>() as UILabel;
+		UILabel s = scoreLabel.GetComponent<UILabel>();
 		// The score is read back from the label text, so that label must hold only digits.
 		int score = int.Parse(s.text);
 		PlayerPrefs.SetInt("SCORE", score);
 		GetComponent<AudioSource>().PlayOneShot(errorSound, PlayerPrefs.GetFloat("SOUND"));
-		UILabel best = bestLabel.GetComponent<UILabel>() as UILabel;
+		UILabel best = bestLabel.GetComponent<UILabel>();
 		int bestScore = int.Parse(best.text);
 		// The leaderboard receives the higher of this score and the stored best.
 		if (bestScore > score)
@@ -398,7 +398,7 @@ public class LightningGameScript : MonoBehaviour
 	
 	public void addScore()
 	{
-		UILabel s = scoreLabel.GetComponent<UILabel>() as UILabel;
+		UILabel s = scoreLabel.GetComponent<UILabel>();
 		int score = int.Parse(s.text);
 		score++;
 		s.text = "" + score;
@@ -407,7 +407,7 @@ public class LightningGameScript : MonoBehaviour
 		if (bestScore < score)
 		{
 			PlayerPrefs.SetInt("LIGHTNING_BEST_SCORE", score);
-			UILabel best = bestLabel.GetComponent<UILabel>() as UILabel;
+			UILabel best = bestLabel.GetComponent<UILabel>();
 			best.text = "" + score;
 		}
 		

@@ -74,7 +74,7 @@ public class RelayGameScript : MonoBehaviour
 		
 		float ratio = (float)Screen.height / Screen.width;
 		float height = 2048;
-		float width = 2048 / ratio;
+		float width = height / ratio;
 		tileWidth = width / 4;
 		tileHeight = height / 4;
 		float y = -2.5f * tileHeight;
@@ -101,7 +101,7 @@ public class RelayGameScript : MonoBehaviour
 		}
 		
 		int bestScore = PlayerPrefs.GetInt("RELAY_BEST_SCORE");
-		UILabel best = bestLabel.GetComponent<UILabel>() as UILabel;
+		UILabel best = bestLabel.GetComponent<UILabel>();
 		best.text = "" + bestScore;
 		
 		currentRow = rowArray[0] as GameObject;
@@ -376,7 +376,7 @@ public class RelayGameScript : MonoBehaviour
 		scoreLabel.GetComponent<UILabel>().text = "" + score;
 		PlayerPrefs.SetInt("SCORE", score);
 		
-		UILabel best = bestLabel.GetComponent<UILabel>() as UILabel;
+		UILabel best = bestLabel.GetComponent<UILabel>();
 		int bestScore = int.Parse(best.text);
 		if (bestScore > score)
 		{
@@ -409,7 +409,7 @@ public class RelayGameScript : MonoBehaviour
 		if (bestScore < score)
 		{
 			PlayerPrefs.SetInt("RELAY_BEST_SCORE", score);
-			UILabel best = bestLabel.GetComponent<UILabel>() as UILabel;
+			UILabel best = bestLabel.GetComponent<UILabel>();
 			best.text = "" + score;
 		}
 	}

@@ -86,18 +86,18 @@ public class ReverseGameScript : MonoBehaviour {
 		
 		// The world is 2048 units tall and its width follows the screen aspect. On a 1536x2048
 		// screen the ratio is 1.333, the width is 1536, and tiles are 384x512.
-		float cameraRatio = (float)Screen.height / (float)Screen.width;
+		float cameraRatio = (float)Screen.height / Screen.width;
 		
 		float worldHeight = 2048;
 		
 		float worldWidth = worldHeight / cameraRatio;
 		
-		tileWidth =  worldWidth / (float)4;
-		tileHeight = worldHeight / (float)4;
+		tileWidth =  worldWidth / 4;
+		tileHeight = worldHeight / 4;
 
 		// The first row sits at -1.5 tile heights because the loop adds one tile height before
 		// placing each row.
-		float positionY = -2.5f * (float)tileHeight;
+		float positionY = -2.5f * tileHeight;
 
 		for (int i = 0; i < 6; i++) {
 

@@ -77,16 +77,16 @@ public class RushGameScript : MonoBehaviour {
 		
 		rowArray = new ArrayList();
 		
-		float cameraRatio = (float)Screen.height / (float)Screen.width;
+		float cameraRatio = (float)Screen.height / Screen.width;
 		
 		float worldHeight = 2048;
 		
 		float worldWidth = worldHeight / cameraRatio;
 		
-		tileWidth =  worldWidth / (float)4;
-		tileHeight = worldHeight / (float)4;
+		tileWidth =  worldWidth / 4;
+		tileHeight = worldHeight / 4;
 
-		float positionY = -2.5f * (float)tileHeight;
+		float positionY = -2.5f * tileHeight;
 		
 		for (int i = 0; i < 6; i++) {
 			
