@@ -327,15 +327,15 @@ public class LightningGameScript : MonoBehaviour
 		
 		// Random.Range with int arguments excludes the upper bound, so exactly one of the four
 		// columns becomes black.
-		int number = Random.Range(0, 4);
-		GameObject t = row.transform.GetChild(number).gameObject;
-		t.GetComponent<TileScript>().tileType = TileType.Black;
+		int blackIndex = Random.Range(0, 4);
+		GameObject blackTile = row.transform.GetChild(blackIndex).gameObject;
+		blackTile.GetComponent<TileScript>().tileType = TileType.Black;
 		// Only the very first black tile of the game shows its label, the start hint that
 		// clickTile later hides.
 		if (!isAddStartMark)
 		{
 			isAddStartMark = true;
-			t.transform.Find("Label").gameObject.SetActive(true);
+			blackTile.transform.Find("Label").gameObject.SetActive(true);
 		}
 	}
 	
@@ -376,9 +376,9 @@ public class LightningGameScript : MonoBehaviour
 		gameOverPanel.SetActive(true);
 		PlayerPrefs.SetInt("IS_GAME_OVER", 1);
 		Invoke("screenshot", 0.5f);
-		UILabel s = scoreLabel.GetComponent<UILabel>();
+		UILabel scoreText = scoreLabel.GetComponent<UILabel>();
 		// The score is read back from the label text, so that label must hold only digits.
-		int score = int.Parse(s.text);
+		int score = int.Parse(scoreText.text);
 		PlayerPrefs.SetInt("SCORE", score);
 		GetComponent<AudioSource>().PlayOneShot(errorSound, PlayerPrefs.GetFloat("SOUND"));
 		UILabel best = bestLabel.GetComponent<UILabel>();
@@ -398,10 +398,10 @@ public class LightningGameScript : MonoBehaviour
 	
 	public void addScore()
 	{
-		UILabel s = scoreLabel.GetComponent<UILabel>();
-		int score = int.Parse(s.text);
+		UILabel scoreText = scoreLabel.GetComponent<UILabel>();
+		int score = int.Parse(scoreText.text);
 		score++;
-		s.text = "" + score;
+		scoreText.text = "" + score;
 		
 		int bestScore = PlayerPrefs.GetInt("LIGHTNING_BEST_SCORE");
 		if (bestScore < score)

@@ -326,13 +326,13 @@ public class RelayGameScript : MonoBehaviour
 			tile.GetComponent<TileScript>().tileType = TileType.White;
 		}
 		
-		int number = Random.Range(0, 4);
-		GameObject t = row.transform.GetChild(number).gameObject;
-		t.GetComponent<TileScript>().tileType = TileType.Black;
+		int blackIndex = Random.Range(0, 4);
+		GameObject blackTile = row.transform.GetChild(blackIndex).gameObject;
+		blackTile.GetComponent<TileScript>().tileType = TileType.Black;
 		if (!isAddStartMark)
 		{
 			isAddStartMark = true;
-			t.transform.Find("Label").gameObject.SetActive(true);
+			blackTile.transform.Find("Label").gameObject.SetActive(true);
 		}
 	}
 	
