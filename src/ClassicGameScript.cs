@@ -278,7 +278,7 @@ public class ClassicGameScript : MonoBehaviour {
 				aTile.transform.Find("Label").gameObject.SetActive(false);
 			}
 		}
-		// exisiting red tile
+		// existing red tile
 		if(type == TileType.Red)
 		{
 			gameOver();

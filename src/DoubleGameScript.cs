@@ -274,7 +274,7 @@ public class DoubleGameScript : MonoBehaviour {
 				}
 			}
 		}
-		// exisiting red tile
+		// existing red tile
 		else if(type == TileType.Red)
 		{
 			gameOver();

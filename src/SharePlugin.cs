@@ -8,7 +8,7 @@ using System;
 /// </summary>
 public class SharePlugin : MonoBehaviour {
 	[DllImport ("__Internal", EntryPoint = "_share")]
-	extern static private void _share (string iosPath, string message, string appAdress);
+	extern static private void _share (string iosPath, string message, string appAddress);
 	// Use this for initialization
 	void Start () {
 

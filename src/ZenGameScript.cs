@@ -295,8 +295,8 @@ public class ZenGameScript : MonoBehaviour {
 	void backStep() {
 		for (int i = 0; i < 6; i++) {
 			var row = rowArray[i] as GameObject;
-			var tragetPosion = row.transform.localPosition + new Vector3(0, tileHeight, 0);
-			TweenPosition.Begin(row, 0.2f, tragetPosion);
+			var targetPosition = row.transform.localPosition + new Vector3(0, tileHeight, 0);
+			TweenPosition.Begin(row, 0.2f, targetPosition);
 		}
 	}
 	
